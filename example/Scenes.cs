@@ -97,7 +97,7 @@ public static class Scenes
             var prop = Obj("prop" + i, 3 * i, 0, 10, tag: "_" + i);
             Sound(prop, "prop" + i);
             prop.AddComponent<Collider>();
-            if (i == 9) Obj("Pivot", y: 1.5f, parent: prop);
+            if (i == 9) Obj("Pivot", 1, 1.5f, parent: prop);
         }
         for (int i = 1; i <= 40; i++)
         {
