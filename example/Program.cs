@@ -23,7 +23,7 @@ public static class Host
     public static void Run(string line)
     {
         var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-        var name = w[0] == "send" ? string.Join(' ', w[1..^1]) : string.Join(' ', w.Skip(1));
+        var name = w[0] == "send" && w.Length > 2 ? string.Join(' ', w[1..^1]) : string.Join(' ', w.Skip(1));
         var target = Named(name);
         int frames = 1;
         if (w[0] is "send" or "tap" or "touch" or "show" && target == null)

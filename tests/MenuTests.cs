@@ -6,6 +6,13 @@ public class MenuTests : HostTest
 {
     static readonly string[] MenuButtons = { "play", "reset", "moreGames" };
 
+    // An open dialog stands at x 0.2 with the menu's buttons hidden; a closed one at x -10 with them shown.
+    static void AssertDialog(string dialog, bool open)
+    {
+        Assert.Equal(open ? 0.2f : -10f, Pos(dialog).x);
+        Assert.All(MenuButtons, b => Assert.Equal(!open, Shown(b)));
+    }
+
     [Fact]
     public void OpeningTheMenu_CountsTheVisit_AndAsksForARatingOnStoredCountsThreeSixNine()
     {
@@ -14,8 +21,7 @@ public class MenuTests : HostTest
         Assert.Equal((1f, false), (Time.timeScale, AudioListener.pause));
         Assert.Equal((1, 0), (PlayerPrefs.GetInt("rateUs"), PlayerPrefs.GetInt("score")));
         Run("wait 1.2");
-        Assert.Equal(-10, Pos("rateUsDialog").x);
-        Assert.All(MenuButtons, b => Assert.True(Shown(b)));
+        AssertDialog("rateUsDialog", false);
 
         foreach (var (count, close) in new[] { (3, "Now"), (6, "Later") })
         {
@@ -23,12 +29,10 @@ public class MenuTests : HostTest
             Capture(Host.Setup);
             Run("wait 1.2");
             Assert.Equal(count + 1, PlayerPrefs.GetInt("rateUs"));
-            Assert.Equal(0.2f, Pos("rateUsDialog").x);
-            Assert.All(MenuButtons, b => Assert.False(Shown(b)));
+            AssertDialog("rateUsDialog", true);
             var output = Run("send MainMenu " + close, "wait 1.2");
             Assert.Equal(close == "Now", output.Contains("Application.OpenURL: https://"));
-            Assert.Equal(-10, Pos("rateUsDialog").x);
-            Assert.All(MenuButtons, b => Assert.True(Shown(b)));
+            AssertDialog("rateUsDialog", false);
         }
     }
 
@@ -66,11 +70,9 @@ public class MenuTests : HostTest
         Preferences.Instance.Level = 3;
         Preferences.Instance.LevelUnlock = 4;
         Run("send MainMenu Reset", "wait 1.1");
-        Assert.Equal(0.2f, Pos("resetDialog").x);
-        Assert.All(MenuButtons, b => Assert.False(Shown(b)));
+        AssertDialog("resetDialog", true);
         Run("send MainMenu No", "wait 1.1");
-        Assert.Equal(-10, Pos("resetDialog").x);
-        Assert.All(MenuButtons, b => Assert.True(Shown(b)));
+        AssertDialog("resetDialog", false);
         Assert.Equal((3, 4), (PlayerPrefs.GetInt("level"), PlayerPrefs.GetInt("levelUnlock")));
 
         Run("send MainMenu Reset", "send MainMenu Yes");
@@ -83,11 +85,9 @@ public class MenuTests : HostTest
     public void Escape_AsksToExitOnlyFromTheMainMenu()
     {
         Run("key Escape 1", "wait 1.1");
-        Assert.Equal(0.2f, Pos("exitDialog").x);
-        Assert.All(MenuButtons, b => Assert.False(Shown(b)));
+        AssertDialog("exitDialog", true);
         Run("send MainMenu NoExit", "wait 1.1");
-        Assert.Equal(-10, Pos("exitDialog").x);
-        Assert.All(MenuButtons, b => Assert.True(Shown(b)));
+        AssertDialog("exitDialog", false);
 
         Run("send MainMenu Play", "wait 1.1", "key Escape 1", "wait 1.1");
         Assert.Equal(-10, Pos("exitDialog").x);
@@ -140,7 +140,8 @@ public class MenuTests : HostTest
         }
         var touches = string.Concat(Enumerable.Range(1, 9).Select(i => $"touch prop{i}\n")) + string.Concat(Enumerable.Range(1, 36).Select(i => $"touch animal{i}\n"));
         Example("tap 1\nsend SceneUI closeButton\nwait 2.2\n" + touches + "wait 1.1\n");
-        Assert.Contains("Level 1, Score 0, RateUs 2, LevelUnlock 2", Example("prefs\nshow lock2\n"));
+        Assert.Contains("Level 1, Score 0, RateUs 2, LevelUnlock 2", Example("prefs\n"));
         Assert.Contains("lock2: inactive", Example("show lock2\n"));
+        File.Delete(prefs);
     }
 }

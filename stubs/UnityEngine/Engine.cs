@@ -55,8 +55,9 @@ namespace UnityEngine
         {
             foreach (var b in objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
             {
-                if (!b.gameObject.activeInHierarchy || !b.enabled || method != "Start" && !b.started) continue;
-                if (method == "Start") { if (b.started) continue; b.started = true; }
+                // Start once for each behaviour not yet started; the others only after it.
+                if (!b.gameObject.activeInHierarchy || !b.enabled || b.started != (method != "Start")) continue;
+                b.started = true;
                 b.Call(method);
             }
         }
