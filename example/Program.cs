@@ -27,7 +27,7 @@ public static class Host
         var target = Named(name);
         int frames = 1;
         if (w[0] is "send" or "tap" or "touch" or "show" && target == null)
-            Console.WriteLine("no object named " + name);
+            Console.WriteLine(name == "" ? "not a command: " + line : "no object named " + name);
         else if (w[0] == "send" && w.Length > 2) target.SendMessage(w[^1]);
         else if (w[0] == "tap") Press(target);
         else if (w[0] == "touch") Touch(target);
