@@ -85,10 +85,9 @@ public static class Host
     static void Show(GameObject o)
     {
         var t = o.transform;
-        var forward = t.rotation * new Vector3(0, 0, 1);
         var sound = o.GetComponent<AudioSource>();
         Console.WriteLine($"{o.name}: {(o.activeInHierarchy ? "active" : "inactive")}, tag {o.tag}, position {t.position}, "
-            + $"turned {MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI:0.0} degrees, clip {o.GetComponent<Animation>()?.playing ?? "-"}, "
+            + $"turned {Engine.Yaw(t.rotation):0.0} degrees, clip {o.GetComponent<Animation>()?.playing ?? "-"}, "
             + $"sound {(sound != null && sound.isPlaying ? sound.clip.name + " at pitch " + sound.pitch : "-")}, text {o.GetComponent<tk2dTextMesh>()?.text ?? "-"}");
     }
 

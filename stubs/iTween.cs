@@ -39,8 +39,8 @@ public class iTween : MonoBehaviour
     // Position, or the turn about y in degrees.
     float[] Get(string kind)
     {
-        var v = kind == "move" ? transform.position : transform.rotation * new Vector3(0, 0, 1);
-        return kind == "move" ? new[] { v.x, v.y, v.z } : new[] { 0, MathF.Atan2(v.x, v.z) * 180 / MathF.PI, 0 };
+        var p = transform.position;
+        return kind == "move" ? new[] { p.x, p.y, p.z } : new[] { 0, Engine.Yaw(transform.rotation), 0 };
     }
 
     static float Ease(string type, float p) => type switch
@@ -57,12 +57,13 @@ public class iTween : MonoBehaviour
             tw.elapsed += Time.deltaTime;
             float p = tw.time > 0 ? tw.elapsed / tw.time : 1;
             bool done = p >= 1 - 1e-4f;
+            float eased = Ease(tw.args["easeType"] as string, p);
             var v = Get(kind);
             for (int i = 0; i < 3; i++)
             {
                 if (!tw.args.ContainsKey(Axes[i])) continue;
                 float to = Convert.ToSingle(tw.args[Axes[i]]);
-                v[i] = done ? to : tw.from[i] + (to - tw.from[i]) * Ease(tw.args["easeType"] as string, p);
+                v[i] = done ? to : tw.from[i] + (to - tw.from[i]) * eased;
             }
             if (kind == "move") transform.position = new Vector3(v[0], v[1], v[2]);
             else transform.rotation = Quaternion.Euler(v[0], v[1], v[2]);

@@ -54,8 +54,7 @@ public class GameTests : HostTest
         Run("stick 0.1 -0.9 50");
         Assert.Equal(1.5, Pos("Player").z, 2);
         Run("stick 0.9 0 10");
-        var forward = Obj("Player").transform.rotation * new Vector3(0, 0, 1);
-        Assert.InRange(MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI, 5, 7);
+        Assert.InRange(Engine.Yaw(Obj("Player").transform.rotation), 5, 7);
         Assert.True(Pos("Player").x > 0);
     }
 

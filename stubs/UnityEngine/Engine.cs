@@ -36,6 +36,13 @@ namespace UnityEngine
             Each("Start");
         }
 
+        // The turn about y, in degrees, of where the rotation faces.
+        public static float Yaw(Quaternion rotation)
+        {
+            var forward = rotation * new Vector3(0, 0, 1);
+            return MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI;
+        }
+
         internal static void Later(float delay, Action act) => timers.Add(new Timer { due = time + delay, act = act });
 
         internal static void Remove(GameObject go)
