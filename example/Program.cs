@@ -42,6 +42,7 @@ public static class Host
         else if (w[0] == "key" && w.Length == 3 && Enum.TryParse<KeyCode>(w[1], out var key) && int.TryParse(w[2], out frames))
         {
             Input.held.Add(key);
+            Input.down.Add(key);
             Frames(frames);
             Input.held.Remove(key);
             return;

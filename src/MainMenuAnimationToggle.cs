@@ -31,9 +31,8 @@ public class MainMenuAnimationToggle : MonoBehaviour {
 	
 	void FixedUpdate(){
 		
-		// Restarts the roar every fixed tick while either clip plays, so the sound keeps
-		// restarting instead of finishing.
-		if(GetComponent<Animation>().IsPlaying("Attack")|GetComponent<Animation>().IsPlaying("Wake UP")){
+		// Starts the roar while either clip plays, unless it is still sounding, so it plays through.
+		if((GetComponent<Animation>().IsPlaying("Attack")|GetComponent<Animation>().IsPlaying("Wake UP")) && !GetComponent<AudioSource>().isPlaying){
 			
 			GetComponent<AudioSource>().clip = roarSound;
 			GetComponent<AudioSource>().Play();

@@ -148,15 +148,15 @@ public class PlayerControll : MonoBehaviour {
             }
             if (controller.isGrounded)
             {
-                // Horizontal velocity is rebuilt only on the ground; in the air the last velocity
-                // is kept and only gravity changes it.
+                // Moves only on the ground; in the air FixedUpdate carries the last velocity
+                // under gravity.
                 moveDirection = new Vector3(0, 0, 0.5f);
                 moveDirection = transform.TransformDirection(moveDirection);
                 // Example: 0.5 forward times maxForwardSpeed 6 gives 3 units per second.
                 moveDirection *= maxForwardSpeed;
+                moveDirection.y -= gravity * Time.deltaTime;
+                controller.Move(moveDirection * Time.deltaTime);
             }
-            moveDirection.y -= gravity * Time.deltaTime;
-            controller.Move(moveDirection * Time.deltaTime);
         }
     }
 
@@ -184,9 +184,9 @@ public class PlayerControll : MonoBehaviour {
             moveDirection = new Vector3(0.5f, 0, 0.5f);
             moveDirection = transform.TransformDirection(moveDirection);
             moveDirection *= maxSidestepSpeed;
+            moveDirection.y -= gravity * Time.deltaTime;
+            controller.Move(moveDirection * Time.deltaTime);
         }
-        moveDirection.y -= gravity * Time.deltaTime;
-        controller.Move(moveDirection * Time.deltaTime);
         RotateCharacter(0, 10f, 0);
     }
 
@@ -211,9 +211,9 @@ public class PlayerControll : MonoBehaviour {
             moveDirection = new Vector3(-0.5f, 0, 0.5f);
             moveDirection = transform.TransformDirection(moveDirection);
             moveDirection *= maxSidestepSpeed;
+            moveDirection.y -= gravity * Time.deltaTime;
+            controller.Move(moveDirection * Time.deltaTime);
         }
-        moveDirection.y -= gravity * Time.deltaTime;
-        controller.Move(moveDirection * Time.deltaTime);
         RotateCharacter(0, -10, 0);
     }
 
@@ -236,9 +236,9 @@ public class PlayerControll : MonoBehaviour {
                 moveDirection = new Vector3(0, 0, -0.5f);
                 moveDirection = transform.TransformDirection(moveDirection);
                 moveDirection *= maxBackwardSpeed;
+                moveDirection.y -= gravity * Time.deltaTime;
+                controller.Move(moveDirection * Time.deltaTime);
             }
-            moveDirection.y -= gravity * Time.deltaTime;
-            controller.Move(moveDirection * Time.deltaTime);
         }
     }
 
@@ -292,10 +292,10 @@ public class PlayerControll : MonoBehaviour {
             moveDirection = new Vector3(0, 0, 0.5f);
             moveDirection = transform.TransformDirection(moveDirection);
             moveDirection *= maxRunSpeed;
-        }
 
-        moveDirection.y -= gravity * Time.deltaTime;
-        controller.Move(moveDirection * Time.deltaTime);
+            moveDirection.y -= gravity * Time.deltaTime;
+            controller.Move(moveDirection * Time.deltaTime);
+        }
     }
 
     void ButtonADown()
@@ -326,9 +326,9 @@ public class PlayerControll : MonoBehaviour {
             moveDirection = new Vector3(0, 0, 0.5f);
             moveDirection = transform.TransformDirection(moveDirection);
             moveDirection *= maxRunSpeed;
+            moveDirection.y -= gravity * Time.deltaTime;
+            controller.Move(moveDirection * Time.deltaTime);
         }
-        moveDirection.y -= gravity * Time.deltaTime;
-        controller.Move(moveDirection * Time.deltaTime);
     }
 	
 	#endregion

@@ -59,8 +59,7 @@ public class PlayerScore : MonoBehaviour {
                 break;
         }
 
-        // Animals give a fixed 149 points, but the floating text keeps whatever value it showed
-        // last.
+        // Animals give a fixed 149 points, shown on the floating text at the animal.
         if (collision.gameObject.tag == "animal")
         {
             collision.gameObject.GetComponent<Animation>()["death"].wrapMode = WrapMode.Once;
@@ -69,6 +68,8 @@ public class PlayerScore : MonoBehaviour {
             collision.gameObject.GetComponent<AudioSource>().Play();
 
             Preferences.Instance.Score += 149;
+            pointRefer.text = "149";
+            pointsMesh.transform.position = collision.gameObject.transform.position;
 
             iTween.RotateTo(pointsMesh, iTween.Hash("y", 1080, "time", 2));
             iTween.MoveTo(pointsMesh, iTween.Hash( "y" , 2 , "time" , 2 , "oncomplete", "ResetLocation" , "oncompletetarget" , this.gameObject));

@@ -41,7 +41,7 @@ public class SceneUI : MonoBehaviour {
 	}
 
 	void Update () {
-		if (Input.GetKey(KeyCode.Escape))
+		if (Input.GetKeyDown(KeyCode.Escape))
 			PauseDown();
 		
 		if(Preferences.Instance.Score>=6000){

@@ -43,6 +43,9 @@ public class GameTests : HostTest
     {
         StartGame(1);
         Assert.False(Shown("Main Camera"));
+        // Walking in the air falls as standing does: gravity once a tick, from y 1.
+        Run("key UpArrow 5");
+        Assert.Equal(1 - 0.008 * 21, Pos("Player").y, 3);
         Run("wait 2.2");
         Assert.Equal((0f, "Horse_Idle"), (Pos("Player").y, Clip("Player")));
         Run("key UpArrow 50");
@@ -94,6 +97,7 @@ public class GameTests : HostTest
 
         Run("touch animal1");
         Assert.Equal((312, "death", "died"), (Preferences.Instance.Score, Clip("animal1"), Obj("animal1").tag));
+        Assert.Equal(("149", Pos("animal1").x, Pos("animal1").z), (Obj("Points").GetComponent<tk2dTextMesh>().text, Pos("Points").x, Pos("Points").z));
         Assert.True(Sound("animal1").isPlaying);
         Run("wait 3.9");
         Assert.NotNull(Obj("animal1"));

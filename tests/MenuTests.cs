@@ -110,6 +110,8 @@ public class MenuTests : HostTest
             var clip = Clip("Player");
             if (clip == "Attack" && seen[^1] == "Attack") Assert.Equal(("roar", true), (Sound("Player").clip.name, Sound("Player").isPlaying));
             if (clip == "Idle") Assert.False(Sound("Player").isPlaying);
+            // The roar of Wake UP plays through once and is over halfway into Eating.
+            if (i == 75) Assert.Equal(("Eating", false), (clip, Sound("Player").isPlaying));
             if (clip != null && (seen.Count == 0 || seen[^1] != clip)) seen.Add(clip);
             Run("wait 0.02");
         }

@@ -92,6 +92,7 @@ namespace UnityEngine
                 o.GetComponent<Animation>()?.Tick(dt);
                 o.GetComponent<AudioSource>()?.Tick(Frame);
             }
+            Input.down.Clear();
             if (next >= 0) { Load(next); next = -1; }
         }
     }
@@ -112,8 +113,10 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static readonly HashSet<KeyCode> held = new();
+        // down holds the keys pressed this frame; each frame's end clears it.
+        public static readonly HashSet<KeyCode> held = new(), down = new();
         public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
     }
 
     // Kept in a text file of key=value lines, at the path in PLAYERPREFS (default PlayerPrefs.txt).
