@@ -72,9 +72,9 @@ public class PlayerControll : MonoBehaviour {
             controller.Move(moveDirection * Time.deltaTime);
         }
         
-        // Converts the joystick angle from radians to degrees (180 / pi is about 57.29578), giving
-        // a range of roughly -180 to 180 with 0 meaning up.
-        float angle = joystickCircle.outputAngleRad * 57.29578f;
+        // Converts the joystick angle from radians to degrees, giving a range of roughly -180 to
+        // 180 with 0 meaning up.
+        float angle = joystickCircle.outputAngleRad * Mathf.Rad2Deg;
         float force = joystickCircle.outputForce;
 
         if (!deathState)

@@ -40,7 +40,7 @@ namespace UnityEngine
         public static float Yaw(Quaternion rotation)
         {
             var forward = rotation * new Vector3(0, 0, 1);
-            return MathF.Atan2(forward.x, forward.z) * 180 / MathF.PI;
+            return MathF.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
         }
 
         internal static void Later(float delay, Action act) => timers.Add(new Timer { due = time + delay, act = act });

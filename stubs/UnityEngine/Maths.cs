@@ -1,6 +1,11 @@
 // A plain stand-in for the Unity engine (not Unity): the vector and rotation maths that the scripts use.
 namespace UnityEngine
 {
+    public static class Mathf
+    {
+        public const float Rad2Deg = 57.29578f;
+    }
+
     public struct Vector3
     {
         public float x, y, z;
@@ -36,9 +41,8 @@ namespace UnityEngine
         // Faces the forward direction with the world's up kept up: a turn about y, then a tilt about x.
         public static Quaternion LookRotation(Vector3 forward)
         {
-            const float deg = 180 / MathF.PI;
-            return Euler(MathF.Atan2(-forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z)) * deg,
-                         MathF.Atan2(forward.x, forward.z) * deg, 0);
+            return Euler(MathF.Atan2(-forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z)) * Mathf.Rad2Deg,
+                         MathF.Atan2(forward.x, forward.z) * Mathf.Rad2Deg, 0);
         }
 
         public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
