@@ -18,11 +18,7 @@ public class LevelSelection : MonoBehaviour {
 
     void Start()
     {
-        int score = Preferences.Instance.Score;
-
         pleaseWait.SetActive(false);
-        Renderer[] selectionScreen = this.transform.GetComponentsInChildren<Renderer>();
-        
 
         foreach (Transform child in transform)
         {
@@ -30,7 +26,7 @@ public class LevelSelection : MonoBehaviour {
             child.GetComponent<tk2dButton>().messageNameTU = string.Empty;
 
             // Every child must be named by its level number or int.Parse throws.
-            int levelNumber = int.Parse(child.name.ToString());
+            int levelNumber = int.Parse(child.name);
 
             if (levelNumber <= Preferences.Instance.LevelUnlock)
             {

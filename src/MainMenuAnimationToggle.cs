@@ -32,7 +32,7 @@ public class MainMenuAnimationToggle : MonoBehaviour {
 	void FixedUpdate(){
 		
 		// Starts the roar while either clip plays, unless it is still sounding, so it plays through.
-		if((GetComponent<Animation>().IsPlaying("Attack")|GetComponent<Animation>().IsPlaying("Wake UP")) && !GetComponent<AudioSource>().isPlaying){
+		if((GetComponent<Animation>().IsPlaying("Attack") || GetComponent<Animation>().IsPlaying("Wake UP")) && !GetComponent<AudioSource>().isPlaying){
 			
 			GetComponent<AudioSource>().clip = roarSound;
 			GetComponent<AudioSource>().Play();

@@ -84,7 +84,6 @@ public class MainMenuUI : MonoBehaviour {
         reset.SetActive(true);
         moreGames.SetActive(true);
 
-        LevelSelection levelSelection = new LevelSelection();
         // Reloading the scene rebuilds the level buttons from the reset unlock count.
         Application.LoadLevel(Application.loadedLevel);
     }

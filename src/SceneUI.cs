@@ -59,7 +59,7 @@ public class SceneUI : MonoBehaviour {
 		if(remainingTime >0){
 			// The text mesh holds the real countdown: each tick parses its text, so it must always
 			// be a whole number. The field's 60 only lets the first tick through.
-			remainingTime = int.Parse(timerMesh.GetComponent<tk2dTextMesh>().text.ToString());
+			remainingTime = int.Parse(timerMesh.GetComponent<tk2dTextMesh>().text);
 			remainingTime--;
 			timerMesh.GetComponent<tk2dTextMesh>().text = remainingTime.ToString();
 

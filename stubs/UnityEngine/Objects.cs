@@ -81,8 +81,6 @@ namespace UnityEngine
         }
     }
 
-    public class Renderer : Component { }
-
     public class Camera : Behaviour { }
 
     public class Collision
