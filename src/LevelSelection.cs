@@ -33,10 +33,10 @@ public class LevelSelection : MonoBehaviour {
                 string playString = "Level" + levelNumber.ToString();
                 child.GetComponent<tk2dButton>().messageNameTU = playString;
 
-                Transform[] securityText = child.GetComponentsInChildren<Transform>();
+                Transform[] buttonParts = child.GetComponentsInChildren<Transform>();
                 // Index 0 is the child itself, so index 1 is its first descendant, hidden once the
                 // level is unlocked.
-                securityText[1].gameObject.SetActive(false);
+                buttonParts[1].gameObject.SetActive(false);
             }
 
             // Level 1 is always playable, even when the stored unlock count is lower.

@@ -8,13 +8,13 @@ public class PlayerScore : MonoBehaviour {
 
     public GameObject scoreTextMesh;
     public GameObject pointsMesh;
-    tk2dTextMesh textRefer;
-    tk2dTextMesh pointRefer;
+    tk2dTextMesh scoreText;
+    tk2dTextMesh pointsText;
 
 	// Use this for initialization
 	void Start () {
-        textRefer = scoreTextMesh.GetComponent<tk2dTextMesh>();
-        pointRefer = pointsMesh.GetComponent<tk2dTextMesh>();
+        scoreText = scoreTextMesh.GetComponent<tk2dTextMesh>();
+        pointsText = pointsMesh.GetComponent<tk2dTextMesh>();
 	}
 
     void OnCollisionEnter(Collision collision)
@@ -68,13 +68,13 @@ public class PlayerScore : MonoBehaviour {
             collision.gameObject.GetComponent<AudioSource>().Play();
 
             Preferences.Instance.Score += 149;
-            pointRefer.text = "149";
+            pointsText.text = "149";
             pointsMesh.transform.position = collision.gameObject.transform.position;
 
             iTween.RotateTo(pointsMesh, iTween.Hash("y", 1080, "time", 2));
             iTween.MoveTo(pointsMesh, iTween.Hash( "y" , 2 , "time" , 2 , "oncomplete", "ResetLocation" , "oncompletetarget" , this.gameObject));
 
-            textRefer.text = Preferences.Instance.Score.ToString();
+            scoreText.text = Preferences.Instance.Score.ToString();
 
             // The tag changes at once to "died", so touching the body during the 4 second delay
             // before removal scores nothing more.
@@ -94,7 +94,7 @@ public class PlayerScore : MonoBehaviour {
         // twice.
         collision.gameObject.tag = "Untagged";
         Preferences.Instance.Score += myPoints;
-        pointRefer.text = myPoints.ToString();
+        pointsText.text = myPoints.ToString();
         // A child named "Pivot", when present, sets where the floating points appear; otherwise
         // the object's own position is used.
         Transform myPivot = collision.gameObject.transform.Find("Pivot");
@@ -107,7 +107,7 @@ public class PlayerScore : MonoBehaviour {
         iTween.RotateTo(pointsMesh, iTween.Hash("y", 1080, "time", 2));
         iTween.MoveTo(pointsMesh, iTween.Hash("y", 2, "time", 2, "oncomplete", "ResetLocation", "oncompletetarget", this.gameObject));
 
-        textRefer.text = Preferences.Instance.Score.ToString();
+        scoreText.text = Preferences.Instance.Score.ToString();
     }
 
     void ResetLocation ()

@@ -11,7 +11,7 @@ public class SceneUI : MonoBehaviour {
 	private GameObject gameUI;
 	public AudioClip gameOverClip;
 	private int remainingTime = 60;
-	private bool stateCam = true;
+	private bool gameOverClipPending = true;
 
 	private GameObject targetPlayer;
 
@@ -76,10 +76,10 @@ public class SceneUI : MonoBehaviour {
 		targetPlayer.SendMessage("AnimalDied",true);
 		// Timer can start this coroutine on several ticks once time is up; the flag plays the
 		// game-over clip only once.
-		if(stateCam){
+		if(gameOverClipPending){
 			targetPlayer.GetComponent<AudioSource>().clip = gameOverClip;
 			targetPlayer.GetComponent<AudioSource>().Play();
-			stateCam=false;
+			gameOverClipPending=false;
 		}
 		yield return new WaitForSeconds(waitTime);
 		AudioListener.pause=true;
